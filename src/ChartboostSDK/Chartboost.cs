@@ -1,0 +1,25 @@
+namespace ChartboostSDK {
+	public enum CBClickError {
+		UriInvalid,
+		UriUnrecognized,
+		AgeGateFailure,
+		Internal,
+	}
+
+	public enum CBLevelType {
+		/// <summary>
+		/// Numbered from one, so no member has the value zero.
+		/// </summary>
+		HIGHEST_LEVEL_REACHED = 1,
+		CURRENT_AREA = 2,
+		CHARACTER_LEVEL = 3,
+		OTHER_SEQUENTIAL = 4,
+		OTHER_NONSEQUENTIAL = 5,
+	}
+
+	public enum CBStatusBarBehavior {
+		Ignore,
+		RespectButtons,
+		Respect,
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class testing2 : MonoBehaviour {
+
+	testing_gameCnotroller ref_testing_gameCnotroller = new testing_gameCnotroller ();
+	// Use this for initialization
+	void Start () {
+		// Each call passes its own label, so the log shows whether the static or field route
+		// produced it.
+		testing_gameCnotroller.instance.printThis ("Call by instance");
+		ref_testing_gameCnotroller.printThis ("call by new instance");
+
+		testing_gameCnotroller.instance.printThis ("Call by instance again");
+		ref_testing_gameCnotroller.printThis ("call by new instance agian");
+	}
+	
+	// Update is called once per frame
+	void Update () {
+}
+}
