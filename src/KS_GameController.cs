@@ -234,6 +234,7 @@ public class KS_GameController : MonoBehaviour {
 	public void EnemyDie()
 	{
 		print ("EnemyDie");
+		GameConstants.addDailyChief();
 		totalEnemyDie++;
 		enemyLeft--;
 		ref_GamePlayController.UpdatePressText (enemyLeft);
