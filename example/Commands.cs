@@ -92,7 +92,7 @@ public static class Commands
         foreach (SniperEnemies enemy in gc.GetCurrentGameLevel().Enemies.SelectMany(wave => wave.GetComponentsInChildren<SniperEnemies>()))
         {
             string state = enemy.gameObject.activeInHierarchy ? "alive" : enemy.gameObject.activeSelf ? "waiting" : "dead";
-            Console.WriteLine("  " + enemy.name + ": " + state + (enemy.isAlert ? ", alerted" : "") + ", targets " + enemy.player?.name + ", aims at " + enemy.playerHead.name);
+            Console.WriteLine("  " + enemy.name + ": " + state + (enemy.isAlert ? ", alerted, targets " + enemy.player?.name : "") + ", aims at " + enemy.playerHead.name);
         }
         Console.WriteLine("tank engine " + (gc.controls.tankControls.player.GetComponent<RTC_TankController>().engineRunning ? "running" : "off")
             + ", fade alpha " + gc.GetComponent<Fading>().alpha.ToString("F2"));
@@ -105,6 +105,6 @@ public static class Commands
 
     static string Open(GameObject[] panels)
     {
-        return panels.FirstOrDefault(panel => panel.activeInHierarchy)?.name;
+        return panels.FirstOrDefault(panel => panel.activeInHierarchy)?.name ?? "none";
     }
 }
