@@ -86,6 +86,10 @@ public class Animal : MonoBehaviour {
             }
             
         }
+        else
+        {
+            randomDirection += transform.position;
+        }
 		// If sampling fails, hit.position is not a valid point; move() checks for an infinite x to
 		// retry.
 		UnityEngine.NavMesh.SamplePosition(randomDirection, out hit, walkRadius, 1);
@@ -138,8 +142,9 @@ public class Animal : MonoBehaviour {
         }
         else
         {
-            // Retries immediately when no nav mesh point was found; repeated failure keeps
-            // starting new coroutines.
+            // Retries a frame later when no nav mesh point was found, so repeated failure does not
+            // recurse.
+            yield return null;
             StartCoroutine(move());
         }
 	}

@@ -5,7 +5,7 @@ public class testing_gameCnotroller : MonoBehaviour {
 	public static testing_gameCnotroller instance = null;
 	void Awake()
 	{
-		// Only the first Awake stores itself in the static field; later ones just log.
+		// Only the first Awake stores itself in the static field; later ones log and are destroyed.
 		if(instance == null)
 		{ 
 			instance = this;
@@ -14,8 +14,8 @@ public class testing_gameCnotroller : MonoBehaviour {
 		else if(instance != this)
 		{
 			print ("deleted");
+			Destroy (this.gameObject);
 		}
-		Destroy (this.gameObject);
 		DontDestroyOnLoad (this.gameObject);
 		
 	}

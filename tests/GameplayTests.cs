@@ -114,10 +114,7 @@ public class GameplayTests : SceneTests
             foreach (Animal animal in Object.FindObjectsOfType<Animal>())
             {
                 Assert.Equal(radius, animal.walkRadius);
-                if (series != "pistol")
-                {
-                    Assert.True(Vector3.Distance(animal.currTarget, animal.transform.position) <= radius + 0.5f);
-                }
+                Assert.True(Vector3.Distance(animal.currTarget, animal.transform.position) <= radius + 0.5f);
             }
             Animal deer = Object.FindObjectsOfType<Animal>().Single(animal => animal.TypeOfAnimal == Animal.Animals.Deer);
             Assert.Contains(deer.Skin.materials[0], deer.Mats);
@@ -175,6 +172,7 @@ public class GameplayTests : SceneTests
     public void Testing2PrintsThroughTheTestingController()
     {
         string output = Run("level 0");
+        Assert.Same(Find<testing_gameCnotroller>(), testing_gameCnotroller.instance);
         Assert.Contains("printThisCall by instance\n", output);
         Assert.Contains("printThiscall by new instance\n", output);
         Assert.Contains("printThisCall by instance again\n", output);
