@@ -173,8 +173,8 @@ public class KS_GameController : MonoBehaviour {
 		}
 
 		//Enemies
-		foreach (GameObject atam in TotalLevel[currentLevel].Level.Enemies) {
-			atam.SetActive (false);
+		foreach (GameObject enemyGroup in TotalLevel[currentLevel].Level.Enemies) {
+			enemyGroup.SetActive (false);
 			totalLevelStep++;
 		}
 
@@ -215,8 +215,8 @@ public class KS_GameController : MonoBehaviour {
 	
 	public void AlertEnemeies()
 	{
-		SniperEnemies[] atam = GameObject.FindObjectsOfType<SniperEnemies>() as SniperEnemies[];
-		foreach(SniperEnemies a in atam)
+		SniperEnemies[] enemies = GameObject.FindObjectsOfType<SniperEnemies>() as SniperEnemies[];
+		foreach(SniperEnemies a in enemies)
 		{
 			a.getAlert();
 			// In Heli mode enemies are still alerted but keep their previous player target.
@@ -315,8 +315,8 @@ public class KS_GameController : MonoBehaviour {
 		{
 			playerType = PlayerType.Tank;
 			controls.tankControls.RTC_TankControls.StartEngine();
-			SniperEnemies[] atam = GameObject.FindObjectsOfType<SniperEnemies>() as SniperEnemies[];
-			foreach(SniperEnemies a in atam)
+			SniperEnemies[] enemies = GameObject.FindObjectsOfType<SniperEnemies>() as SniperEnemies[];
+			foreach(SniperEnemies a in enemies)
 			{
 				a.playerHead = controls.tankControls.player;
  
@@ -341,8 +341,8 @@ public class KS_GameController : MonoBehaviour {
 			playerType = PlayerType.FPS;
 			ref_GamePlayController.SetPlayerTransfrom(controls.fpsControls.player.transform);
 
-			SniperEnemies[] atam = GameObject.FindObjectsOfType<SniperEnemies>() as SniperEnemies[];
-			foreach(SniperEnemies a in atam)
+			SniperEnemies[] enemies = GameObject.FindObjectsOfType<SniperEnemies>() as SniperEnemies[];
+			foreach(SniperEnemies a in enemies)
 			{
 				// Enemies target the FPS player's first child, so that object needs at least one
 				// child.
