@@ -49,7 +49,7 @@ public class Animal : MonoBehaviour {
 		Alert = false;
         path = agent.path;
 		player = GameObject.FindWithTag ("Player");
-		anim = (Animation)gameObject.GetComponent<Animation> ();
+		anim = gameObject.GetComponent<Animation> ();
         // Only deer get a random skin from Mats, swapping slot 0 in a copied array and assigning
         // it back.
         if(TypeOfAnimal.Equals(Animals.Deer)) {

@@ -159,7 +159,7 @@ public class DailyTaskComponent : MonoBehaviour
                     
 
                     // With totalKill 0 this divides by zero; setKillStatus must run first.
-                    bar.fillAmount = ((float)GameConstants.getDailyChiefs()) / ((float)totalKill);
+                    bar.fillAmount = (float)GameConstants.getDailyChiefs() / totalKill;
                     taskStatus.text = GameConstants.getDailyChiefs().ToString() + "/" + totalKill.ToString();
                     // isKilled makes the completion sound and UI happen once per object.
                     if (GameConstants.getDailyChiefs()>=totalKill && !isKilled)

@@ -215,7 +215,7 @@ public class KS_GameController : MonoBehaviour {
 	
 	public void AlertEnemeies()
 	{
-		SniperEnemies[] enemies = GameObject.FindObjectsOfType<SniperEnemies>() as SniperEnemies[];
+		SniperEnemies[] enemies = GameObject.FindObjectsOfType<SniperEnemies>();
 		foreach(SniperEnemies a in enemies)
 		{
 			a.getAlert();
@@ -315,7 +315,7 @@ public class KS_GameController : MonoBehaviour {
 		{
 			playerType = PlayerType.Tank;
 			controls.tankControls.RTC_TankControls.StartEngine();
-			SniperEnemies[] enemies = GameObject.FindObjectsOfType<SniperEnemies>() as SniperEnemies[];
+			SniperEnemies[] enemies = GameObject.FindObjectsOfType<SniperEnemies>();
 			foreach(SniperEnemies a in enemies)
 			{
 				a.playerHead = controls.tankControls.player;
@@ -341,7 +341,7 @@ public class KS_GameController : MonoBehaviour {
 			playerType = PlayerType.FPS;
 			ref_GamePlayController.SetPlayerTransfrom(controls.fpsControls.player.transform);
 
-			SniperEnemies[] enemies = GameObject.FindObjectsOfType<SniperEnemies>() as SniperEnemies[];
+			SniperEnemies[] enemies = GameObject.FindObjectsOfType<SniperEnemies>();
 			foreach(SniperEnemies a in enemies)
 			{
 				// Enemies target the FPS player's first child, so that object needs at least one
